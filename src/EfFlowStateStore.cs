@@ -42,7 +42,7 @@ namespace CalbeTia.Flow.Impl
                     {
                         // The JSON object becomes a string-keyed dictionary so step code reads the
                         // same shape it saved, not a Newtonsoft token.
-                        spvState["__SequenceStep_Persisted_Values__"] = (spv).ToObject<System.Collections.Generic.IDictionary<string, object>>();
+                        spvState["__SequenceStep_Persisted_Values__"] = spv.ToObject<System.Collections.Generic.IDictionary<string, object>>();
                     }
                 }
 
