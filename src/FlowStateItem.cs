@@ -12,9 +12,9 @@ namespace CalbeTia.Flow.Impl
     [Table("future_mes_flow_state")]
     public class FlowStateItem : Entity
     {
-        [Required()]
+        [Required]
         public string FlowName { get; set; }
-        [Required()]
+        [Required]
         public string FlowId { get; set; }
 
         /// <summary>
